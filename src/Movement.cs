@@ -50,9 +50,8 @@ public class Movement : MonoBehaviour
 
         yield return new WaitForSeconds(0.2f);
 
-        // Checked once, 0.2 s into the jump, and tied to the Down arrow rather than the chosen
-        // roll key.
-        if(Input.GetKeyDown(KeyCode.DownArrow)){
+        // Checked once, 0.2 s into the jump, with the chosen roll key.
+        if(Input.GetKeyDown(OptionMenu.Rouler)){
             StartCoroutine(ani_jumproulade());
         }
 
