@@ -110,38 +110,36 @@ public static class Program
     /// </summary>
     public static void Run(string line){
         var word = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
-        string verb = word.Length > 0 ? word[0] : "", what = word.Length > 1 ? word[1] : "";
-        bool two = word.Length == 2, three = word.Length == 3;
-        bool isKey = Enum.GetNames<KeyCode>().Contains(what);
-        if(verb == "wait" && two && float.TryParse(what, CultureInfo.InvariantCulture, out float seconds) && seconds >= 0){
+        var command = string.Join(" ", word);
+        var number = CultureInfo.InvariantCulture;
+        bool isKey = word.Length == 2 && Enum.GetNames<KeyCode>().Contains(word[1]);
+        if(word.Length == 2 && word[0] == "wait" && float.TryParse(word[1], number, out float seconds) && seconds >= 0){
             for(int i = 0; i < Math.Round(seconds * 50) && !Application.quitting; i++){
                 Engine.Step();
             }
             View();
-        }else if(verb == "hold" && two && isKey){
-            Input.Press(Enum.Parse<KeyCode>(what));
-        }else if(verb == "release" && two && isKey){
-            Input.Release(Enum.Parse<KeyCode>(what));
-        }else if(verb == "click" && three && float.TryParse(what, CultureInfo.InvariantCulture, out float x) && float.TryParse(word[2], CultureInfo.InvariantCulture, out float y)){
+        }else if(isKey && word[0] == "hold"){
+            Input.Press(Enum.Parse<KeyCode>(word[1]));
+        }else if(isKey && word[0] == "release"){
+            Input.Release(Enum.Parse<KeyCode>(word[1]));
+        }else if(word.Length == 3 && word[0] == "click" && float.TryParse(word[1], number, out float x) && float.TryParse(word[2], number, out float y)){
             Engine.Click(new Vector2(x, y));
-        }else if(verb == "button" && two && what == "Play" && Shows(menu)){
+        }else if(command == "button Play" && Shows(menu)){
             menu.PlayGame();
-        }else if(verb == "button" && two && what == "Quit" && Shows(menu)){
+        }else if(command == "button Quit" && Shows(menu)){
             menu.QuitGame();
-        }else if(verb == "button" && two && what == "Rejouer" && Shows(rejouer)){
+        }else if(command == "button Rejouer" && Shows(rejouer)){
             rejouer.Replay();
-        }else if(verb == "button" && two && what == "Quitter" && Shows(rejouer)){
+        }else if(command == "button Quitter" && Shows(rejouer)){
             rejouer.QuitGame();
-        }else if(verb == "dropdown" && three && Shows(options) && int.TryParse(word[2], out int index) && (what == "Sauter" || what == "Roulade")){
-            if(what == "Sauter"){
-                options.Sauter.value = index;
-                options.Jump();
-            }else{
-                options.Roulade.value = index;
-                options.Roulade1();
-            }
+        }else if(word.Length == 3 && command.StartsWith("dropdown Sauter ") && Shows(options) && int.TryParse(word[2], out int index)){
+            options.Sauter.value = index;
+            options.Jump();
+        }else if(word.Length == 3 && command.StartsWith("dropdown Roulade ") && Shows(options) && int.TryParse(word[2], out int choice)){
+            options.Roulade.value = choice;
+            options.Roulade1();
         }else{
-            Console.WriteLine("Unknown or unavailable here: " + line.Trim());
+            Console.WriteLine("Unknown or unavailable here: " + command);
         }
     }
 

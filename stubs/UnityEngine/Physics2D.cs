@@ -18,9 +18,7 @@ namespace UnityEngine
         public Vector2 offset;
         public bool isTrigger;
 
-        /// <summary>
-        /// Half the width and height of the box that stands for the collider.
-        /// </summary>
+        // Half the width and height of the box that stands for the collider.
         internal abstract Vector2 Extent { get; }
         internal Vector2 Center => (Vector2)transform.position + offset;
 
@@ -51,9 +49,6 @@ namespace UnityEngine
     public static class Physics2D {
         static HashSet<(Collider2D, Collider2D)> inside = new HashSet<(Collider2D, Collider2D)>();
 
-        /// <summary>
-        /// True when both colliders are enabled, on active objects, and in contact.
-        /// </summary>
         public static bool IsTouching(Collider2D a, Collider2D b){
             return Live().Contains(a) && Live().Contains(b) && a.Overlaps(b, 0.01f);
         }

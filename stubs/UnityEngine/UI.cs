@@ -27,9 +27,7 @@ namespace UnityEngine.SceneManagement
         static Scene active;
         static int? next;
 
-        /// <summary>
-        /// Called by the start: the scenes in build order, each built by its action.
-        /// </summary>
+        // Called by the start: the scenes in build order.
         public static void Register(params (string name, Action build)[] list){
             scenes = list;
         }
@@ -44,9 +42,6 @@ namespace UnityEngine.SceneManagement
             next = Array.FindIndex(scenes, s => s.name == name);
         }
 
-        /// <summary>
-        /// The old scene's objects go and the new scene is built, at the end of the frame.
-        /// </summary>
         internal static void EndFrame(){
             if(next is not int i){
                 return;

@@ -9,9 +9,6 @@ namespace UnityEngine
     public class Object {
         public virtual string name { get; set; }
 
-        /// <summary>
-        /// Copies a GameObject with copies of all its components, named "name(Clone)", into the scene.
-        /// </summary>
         public static T Instantiate<T>(T original) where T : Object {
             var source = original as GameObject;
             var copy = new GameObject(source.name + "(Clone)");
@@ -22,9 +19,7 @@ namespace UnityEngine
             return copy as T;
         }
 
-        /// <summary>
-        /// Removes the object at the end of the frame, or after t seconds of game time.
-        /// </summary>
+        // At the end of the frame, or after t seconds of game time.
         public static void Destroy(Object obj, float t = 0){
             Engine.doomed[(GameObject)obj] = Engine.time + t;
         }
@@ -35,9 +30,7 @@ namespace UnityEngine
         public readonly Transform transform;
         public bool activeSelf { get; private set; } = true;
 
-        /// <summary>
-        /// A new object belongs to the loaded scene; the start takes prefabs out of it.
-        /// </summary>
+        // A new object belongs to the loaded scene; the start takes prefabs out of it.
         public GameObject(string name){
             this.name = name;
             transform = AddComponent<Transform>();
@@ -88,16 +81,11 @@ namespace UnityEngine
     public class MonoBehaviour : Behaviour {
         internal bool started;
 
-        /// <summary>
-        /// Runs the routine at once up to its first yield; the frame loop resumes it.
-        /// </summary>
         public void StartCoroutine(IEnumerator routine){
             Engine.Resume(new Engine.Routine { owner = this, body = routine });
         }
 
-        /// <summary>
-        /// Calls the script's message method (Start, Update, OnMouseDown...) found by name, if it has one.
-        /// </summary>
+        // Calls the script's message method (Start, Update...) found by name, if it has one.
         internal void Send(string message, params object[] args){
             GetType().GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)?.Invoke(this, args);
         }
@@ -116,9 +104,6 @@ namespace UnityEngine
 
         public static Camera main => Engine.objects.Where(g => g.activeSelf).Select(g => g.GetComponent<Camera>()).FirstOrDefault(c => c != null);
 
-        /// <summary>
-        /// Screen pixels to world units for an orthographic camera; z is the distance from the camera.
-        /// </summary>
         public Vector3 ScreenToWorldPoint(Vector3 p){
             var eye = transform.position;
             return new Vector3(eye.x + (2 * p.x / Screen.width - 1) * orthographicSize * Screen.width / Screen.height,
@@ -143,9 +128,7 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>
-    /// A blank placeholder: only its name tells sprites apart.
-    /// </summary>
+    // A blank placeholder.
     public class Sprite : Object {
     }
 
@@ -192,9 +175,6 @@ namespace UnityEngine
     }
 
     public static class Application {
-        /// <summary>
-        /// Set by Quit; the start ends when it sees it.
-        /// </summary>
         public static bool quitting;
 
         public static void Quit() => quitting = true;
@@ -213,9 +193,7 @@ namespace UnityEngine
         public static bool GetKey(KeyCode key) => held.Contains(key);
         public static bool GetKeyDown(KeyCode key) => down.Contains(key);
 
-        /// <summary>
-        /// Called by the start: a pressed key is down for the next frame and held until released.
-        /// </summary>
+        // Called by the start: a pressed key is down for the next frame and held until released.
         public static void Press(KeyCode key){
             if(held.Add(key)){
                 down.Add(key);
@@ -245,9 +223,7 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>
-    /// The frame loop that the start drives: one Step is one frame, 50 to a game second.
-    /// </summary>
+    // The frame loop that the start drives: one Step is one frame, 50 to a game second.
     public static class Engine {
         internal class Routine {
             public MonoBehaviour owner;
@@ -255,9 +231,6 @@ namespace UnityEngine
             public double until;
         }
 
-        /// <summary>
-        /// The loaded scene's objects, in the order they were made.
-        /// </summary>
         public static readonly List<GameObject> objects = new List<GameObject>();
         internal static readonly Dictionary<GameObject, double> doomed = new Dictionary<GameObject, double>();
         static readonly List<Routine> routines = new List<Routine>();
@@ -308,9 +281,7 @@ namespace UnityEngine
             SceneManager.EndFrame();
         }
 
-        /// <summary>
-        /// A mouse click at a world point: OnMouseDown goes to each object whose enabled collider holds it.
-        /// </summary>
+        // OnMouseDown goes to each object whose enabled collider holds the point.
         public static void Click(Vector2 point){
             foreach(var g in objects.Where(g => g.activeSelf && g.GetComponents<Collider2D>().Any(c => c.enabled && c.Holds(point))).ToList()){
                 g.GetComponents<MonoBehaviour>().ForEach(b => b.Send("OnMouseDown"));
