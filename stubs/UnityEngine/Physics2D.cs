@@ -50,7 +50,7 @@ namespace UnityEngine
         static HashSet<(Collider2D, Collider2D)> inside = new HashSet<(Collider2D, Collider2D)>();
 
         public static bool IsTouching(Collider2D a, Collider2D b){
-            return Live().Contains(a) && Live().Contains(b) && a.Overlaps(b, 0.01f);
+            return a.enabled && b.enabled && a.gameObject.activeSelf && b.gameObject.activeSelf && a.Overlaps(b, 0.01f);
         }
 
         static List<Collider2D> Live(){
