@@ -53,12 +53,8 @@ namespace UnityEngine
             return a.enabled && b.enabled && a.gameObject.activeSelf && b.gameObject.activeSelf && a.Overlaps(b, 0.01f);
         }
 
-        static List<Collider2D> Live(){
-            return Engine.objects.Where(g => g.activeSelf).SelectMany(g => g.GetComponents<Collider2D>()).Where(c => c.enabled).ToList();
-        }
-
         internal static void Step(float dt){
-            var all = Live();
+            var all = Engine.Live<Collider2D>();
             foreach(var rb in Engine.objects.Where(g => g.activeSelf).Select(g => g.GetComponent<Rigidbody2D>()).Where(rb => rb != null)){
                 if(rb.gravityScale > 0){
                     rb.velocity.y -= 9.81f * rb.gravityScale * dt;

@@ -236,8 +236,9 @@ namespace UnityEngine
         static readonly List<Routine> routines = new List<Routine>();
         internal static double time;
 
-        internal static List<MonoBehaviour> Live(){
-            return objects.Where(g => g.activeSelf).SelectMany(g => g.GetComponents<MonoBehaviour>()).Where(b => b.enabled).ToList();
+        // The enabled components of type T on the scene's active objects.
+        internal static List<T> Live<T>() where T : Behaviour {
+            return objects.Where(g => g.activeSelf).SelectMany(g => g.GetComponents<T>()).Where(b => b.enabled).ToList();
         }
 
         internal static void Resume(Routine r){
@@ -250,7 +251,7 @@ namespace UnityEngine
         }
 
         static void Starts(){
-            foreach(var b in Live().Where(b => !b.started)){
+            foreach(var b in Live<MonoBehaviour>().Where(b => !b.started)){
                 b.started = true;
                 b.Send("Start");
             }
@@ -261,11 +262,11 @@ namespace UnityEngine
             time += Time.deltaTime;
             Starts();
             if(Time.timeScale > 0){
-                Live().ForEach(b => b.Send("FixedUpdate"));
+                Live<MonoBehaviour>().ForEach(b => b.Send("FixedUpdate"));
                 Physics2D.Step(0.02f);
                 Starts();
             }
-            Live().ForEach(b => b.Send("Update"));
+            Live<MonoBehaviour>().ForEach(b => b.Send("Update"));
             foreach(var r in routines.ToList()){
                 if(!objects.Contains(r.owner.gameObject) || !r.owner.gameObject.activeSelf){
                     routines.Remove(r);
@@ -283,7 +284,7 @@ namespace UnityEngine
 
         // OnMouseDown goes to each object whose enabled collider holds the point.
         public static void Click(Vector2 point){
-            foreach(var g in objects.Where(g => g.activeSelf && g.GetComponents<Collider2D>().Any(c => c.enabled && c.Holds(point))).ToList()){
+            foreach(var g in Live<Collider2D>().Where(c => c.Holds(point)).Select(c => c.gameObject).Distinct().ToList()){
                 g.GetComponents<MonoBehaviour>().ForEach(b => b.Send("OnMouseDown"));
             }
         }
