@@ -50,8 +50,8 @@ public class Movement : MonoBehaviour
 
         yield return new WaitForSeconds(0.2f);
 
-        // Checked once, 0.2 s into the jump, with the chosen roll key.
-        if(Input.GetKeyDown(OptionMenu.Rouler)){
+        // Checked once, 0.2 s into the jump: the chosen roll key, pressed or held by then.
+        if(Input.GetKey(OptionMenu.Rouler)){
             StartCoroutine(ani_jumproulade());
         }
 

@@ -249,6 +249,16 @@ public class GameTests : IDisposable
     }
 
     [Fact]
+    public void RollKeyHeldFromEarlyInTheJumpGivesTheJumpRoll(){
+        Play();
+        Input.Press(KeyCode.UpArrow);
+        Wait(0.1f);
+        Input.Press(KeyCode.DownArrow);
+        Wait(0.12f);
+        Assert.Equal(new[] { "JumpRou" }, Animation.triggers);
+    }
+
+    [Fact]
     public void NoJumpInTheAirOrDuringARoll(){
         Play();
         Player.position = new Vector2(-6, 0);
