@@ -15,7 +15,7 @@ public class ApparitionObstacles : MonoBehaviour
     }
 
     void Spawn(){
-        GameObject meteorite = Instantiate(Météorite_Préfab) as GameObject;
+        GameObject meteorite = Instantiate(Météorite_Préfab);
         // Spawns 4 units past the right edge so the meteor enters from off screen.
         meteorite.transform.position = new Vector2(screenBounds.x+4, Random.Range(-3.0f,0.5f));
     }
